@@ -107,7 +107,7 @@ namespace AuctionFinderBar
 				try {
 					// The shared WebSearchToolz library also matches the WebSearch*.dll pattern,
 					// but it holds no plugins, so it is skipped.
-					if (path.ToLower().EndsWith(@"\websearchtoolz.dll")) continue;
+					if (Path.GetFileName(path).ToLower() == "websearchtoolz.dll") continue;
 					Assembly asm = Assembly.LoadFrom(path);
 					foreach (Type type in (Type[])asm.GetTypes()) {
 
@@ -190,7 +190,7 @@ namespace AuctionFinderBar
 				for (j=0; j<this.m_search_count; j++) {
 					int k = j + m_search_count * i;
 					m_search[k] = plugins[j].CreateInstance();
-					m_search_status[k] = CSearchBase.PROC_STATUS.PROC_STATUS_WAIT;
+					m_search_status[k] = CSearchBase.PROC_STATUS.PROC_WAIT;
 				}
 			}
 			// From here on m_search_count counts instances (plugins × 5), not plugin types. That
@@ -227,7 +227,7 @@ namespace AuctionFinderBar
 			try {
 				for (int i=0; i<m_search_count; i++)
 				{
-					if (m_search_status[i] == CSearchBase.PROC_STATUS.PROC_STATUS_SEARCH)
+					if (m_search_status[i] == CSearchBase.PROC_STATUS.PROC_PAGE)
 					{
 						//各サブの現在の状態が検索中なら・・・
 						//１件取得
@@ -283,7 +283,7 @@ namespace AuctionFinderBar
 							this.m_table.Rows.Clear();
 						}
 					}
-					else if (m_search_status[i] != CSearchBase.PROC_STATUS.PROC_STATUS_END)
+					else if (m_search_status[i] != CSearchBase.PROC_STATUS.PROC_END)
 					{
 						//各サブの処理状態が終了状態でなければ・・・
 						m_search_status[i] = m_search[i].ProcSlice(aParam);
@@ -293,7 +293,7 @@ namespace AuctionFinderBar
 				//各サブのステータスを見て、終了していないサブがあれば、mstatusをPROC_MANAGER_RUN設定
 				for (int i=0; i<m_search_count; i++)
 				{
-					if (m_search_status[i] != CSearchBase.PROC_STATUS.PROC_STATUS_END)
+					if (m_search_status[i] != CSearchBase.PROC_STATUS.PROC_END)
 					{
 						mstatus = PROC_MANAGER_STATUS.PROC_MANAGER_RUN;
 					}
@@ -311,16 +311,16 @@ namespace AuctionFinderBar
 			int										i;
 			WebSearchTools.CSearchBase.PROC_PAGE_STATUS			pstatus;
 
-			pstatus = CSearchBase.PROC_PAGE_STATUS.PROC_PAGE_STATUS_INIT;
+			pstatus = CSearchBase.PROC_PAGE_STATUS.PROC_PAGE_NONE;
 			s = new WebSearchTools.CSearchPageInfo();
 			s.m_MallNo = -1;
-			s.m_status = CSearchBase.PROC_PAGE_STATUS.PROC_PAGE_STATUS_INIT;
-			// The first plugin whose AnalyzePage returns a state other than INIT claims the page,
+			s.m_status = CSearchBase.PROC_PAGE_STATUS.PROC_PAGE_NONE;
+			// The first plugin whose AnalyzePage returns a state other than PROC_PAGE_NONE claims the page,
 			// and its index becomes m_MallNo. If none claims it, m_MallNo stays -1.
-			for (i=0; i<m_search_count && pstatus == CSearchBase.PROC_PAGE_STATUS.PROC_PAGE_STATUS_INIT; i++)
+			for (i=0; i<m_search_count && pstatus == CSearchBase.PROC_PAGE_STATUS.PROC_PAGE_NONE; i++)
 			{
 				pstatus = m_search[i].AnalyzePage(aURL, aDoc, s);
-				if (pstatus != CSearchBase.PROC_PAGE_STATUS.PROC_PAGE_STATUS_INIT) s.m_MallNo = i;
+				if (pstatus != CSearchBase.PROC_PAGE_STATUS.PROC_PAGE_NONE) s.m_MallNo = i;
 			}
 
 			return s;
@@ -448,7 +448,7 @@ namespace AuctionFinderBar
 
 			for (int i=0; i<this.m_search_count; i++)
 			{
-				this.m_search_status[i] = WebSearchTools.CSearchBase.PROC_STATUS.PROC_STATUS_WAIT;
+				this.m_search_status[i] = WebSearchTools.CSearchBase.PROC_STATUS.PROC_WAIT;
 				this.m_search[i].SearchInit();
 				// Only a new search resets the global page. SearchMore keeps it so that later
 				// pages continue from where the last search left off.
@@ -473,7 +473,7 @@ namespace AuctionFinderBar
 
 			for (int i=0; i<this.m_search_count; i++)
 			{
-				this.m_search_status[i] = WebSearchTools.CSearchBase.PROC_STATUS.PROC_STATUS_WAIT;
+				this.m_search_status[i] = WebSearchTools.CSearchBase.PROC_STATUS.PROC_WAIT;
 				this.m_search[i].SearchInit();
 			}
 			// BeginLoadData suspends notifications and constraints while rows are added. An

@@ -950,6 +950,63 @@ namespace AuctionFinderBar
             InitToolbar();
         }
 
+        private void InitToolbar()
+        {
+            // The plug-ins are the WebSearch*.dll files beside the toolbar. RegisterDLL makes five
+            // copies of each; the first copies, instances 0 to n-1, give one tab each after tab 0.
+            mSearchMan = new CSearchManager();
+            mSearchMan.RegisterDLL(Path.GetDirectoryName(typeof(Toolbar).Assembly.Location));
+            mMallCount = mSearchMan.GetMallCount() / 5;
+            mMallID = new int[mMallCount];
+            mMallName = new string[mMallCount + 1];
+            mDataCount = new int[mMallCount + 1];
+            mHitCount = new int[mMallCount + 1];
+
+            mMallName[0] = TITLE_ALLMALL;
+            for (int i = 0; i < mMallCount; i++)
+            {
+                mMallID[i] = mSearchMan.GetMallID(i);
+                mMallName[i + 1] = mSearchMan.GetMallName(i);
+                imageListMall.Images.Add(mSearchMan.GetImageIcon(i));
+                tabControlItems.TabPages.Add(new TabPage(mMallName[i + 1]));
+            }
+            // The all-mall icon comes last, at index mMallCount.
+            imageListMall.Images.Add(Properties.Resources.icon16x16);
+
+            for (int i = 0; i < tabControlItems.TabPages.Count; i++)
+            {
+                ListViewEx list = new ListViewEx(mMallID, this);
+                list.DataSource(dataSetItems);
+                list.DataMember(TABLE_ALLMALL);
+                if (i == 0)
+                {
+                    list.DataFilter("MallID < 100");
+                }
+                else
+                {
+                    list.DataFilter("MallID = " + mMallID[i - 1]);
+                    if (mMallID[i - 1] >= 100)
+                        list.SetRirekiView();
+                }
+                tabControlItems.TabPages[i].Controls.Add(list);
+            }
+
+            mMessagePanel = new SFMessagePanel(this);
+            mMessagePanel.Dock = DockStyle.Fill;
+            mMessagePanel.Visible = false;
+            toolStripContainer1.ContentPanel.Controls.Add(mMessagePanel);
+            mMessagePanel.BringToFront();
+
+            mHistory = new SFSearchHistory(this);
+
+            Explorer.DownloadBegin += new DWebBrowserEvents2_DownloadBeginEventHandler(WebBrowser_DownloadBegin);
+            Explorer.NavigateComplete += new DWebBrowserEvents_NavigateCompleteEventHandler(Explorer_NavigateComplete);
+            Explorer.DocumentComplete += new DWebBrowserEvents2_DocumentCompleteEventHandler(WebBrowser_DocumentComplete);
+            Explorer.OnQuit += new DWebBrowserEvents2_OnQuitEventHandler(Explorer_OnQuit);
+
+            SetTabFont();
+        }
+
         #endregion
 
         #region Browser Events
@@ -1536,16 +1593,16 @@ namespace AuctionFinderBar
                     {
                         CSearchPageInfo pageinfo = mSearchMan.PageCheck(url,doc);
 
-                        if(pageinfo.m_status !=CSearchBase.PROC_PAGE_STATUS.PAGE_NONE)
+                        if(pageinfo.m_status !=CSearchBase.PROC_PAGE_STATUS.PROC_PAGE_NONE)
                         {
                             ShowBrowserBar( true , pageinfo.m_MallNo);
 
                             switch(pageinfo.m_status)
                             {
-                                // PAGE_MATCH only refreshes the box, the genre and the Search More
-                                // state. Unlike PAGE_NEW and PAGE_FORM, it does not replace
+                                // PROC_PAGE_ITEM only refreshes the box, the genre and the Search More
+                                // state. Unlike PROC_PAGE_GENRE and PROC_PAGE_SEARCH, it does not replace
                                 // mPageInfo, add history or search.
-                                case CSearchBase.PROC_PAGE_STATUS.PAGE_MATCH:
+                                case CSearchBase.PROC_PAGE_STATUS.PROC_PAGE_ITEM:
                                 {
                                     SetSearchType(SearchType.KEYWORD);
 
@@ -1562,7 +1619,7 @@ namespace AuctionFinderBar
                                     
                                     break;
                                 }
-                                case CSearchBase.PROC_PAGE_STATUS.PAGE_NEW:
+                                case CSearchBase.PROC_PAGE_STATUS.PROC_PAGE_GENRE:
                                 {
                                     mPageInfo = pageinfo;
 
@@ -1579,7 +1636,7 @@ namespace AuctionFinderBar
 
                                     break;
                                 }
-                                case CSearchBase.PROC_PAGE_STATUS.PAGE_FORM:
+                                case CSearchBase.PROC_PAGE_STATUS.PROC_PAGE_SEARCH:
                                 {
                                     mPageInfo = pageinfo;
                                     

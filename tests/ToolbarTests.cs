@@ -15,6 +15,7 @@ public class ToolbarTests
     [Fact]
     public void SitedToolbarShowsOneTabPerPluginAfterAllMalls()
     {
+        Plugins.ResetInstanceCounters();
         var toolbar = new Toolbar();
         toolbar.SetSite(new WebBrowserClass());
 

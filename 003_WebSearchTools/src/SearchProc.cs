@@ -246,8 +246,8 @@ namespace WebSearchTools
             // XML Item
             foreach (System.Xml.XmlNode nodeItem in nodeItems)
             {
-                // The column order is fixed and consumers read by position. Columns 0 to 28 are
-                // the shared layout, and 29 to 37 are auction extras, so every row writes 38
+                // The column order is fixed and consumers read by position. Columns 0 to 27 are
+                // the shared layout, and 28 to 36 are auction extras, so every row writes 37
                 // values. Inserting or skipping a write shifts every later column.
                 int col_idx = 0; // ※ XML解析失敗時は列ズレに注意）
                 // A:mall_id 0
@@ -293,8 +293,6 @@ namespace WebSearchTools
                 // U:review_avarage 20
                 m_items[col_idx++, m_items_count] = "";
                 // V:tax_free 21
-                m_items[col_idx++, m_items_count] = "";
-                // W:medicine_type 22
                 m_items[col_idx++, m_items_count] = "";
                 // X:free_shipping 23
                 string memo = XmlNodeText(nodeItem, "option/freeshipping");

@@ -50,3 +50,62 @@ static class Plugins
         return data.Tables[0].Select("MallID = " + mallId);
     }
 }
+
+// The browser host example (stubs/BrowserHost) as a user starts it: a window whose stand-in
+// browser sites the BHO, which shows the toolbar band, then navigates to the given URLs.
+sealed class Host : IDisposable
+{
+    public const string Startup = "http://plugin.toolbar-vendor.example/startup/";
+    public readonly HostWindow Window;
+    public readonly SHDocVw.WebBrowserClass Browser;
+
+    public Host(params string[] urls)
+    {
+        Plugins.ResetInstanceCounters();
+        Window = new HostWindow(urls);
+        Browser = Field<SHDocVw.WebBrowserClass>(Window, "mBrowser");
+        Window.Show();
+        System.Windows.Forms.Application.DoEvents();
+    }
+
+    public Toolbar Bar { get { return Field<Toolbar>(Window, "mBand"); } }
+
+    public static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+    }
+
+    public void Dispose()
+    {
+        Window.Close();
+        Window.Dispose();
+    }
+}
+
+// What the vendor API's stand-in recorded (stubs/with-webapi passes its log file as WEBAPI_LOG).
+static class VendorLog
+{
+    static string[] Lines()
+    {
+        string path = Environment.GetEnvironmentVariable("WEBAPI_LOG");
+        return File.Exists(path) ? File.ReadAllLines(path) : new string[0];
+    }
+
+    public static int Mark()
+    {
+        return Lines().Length;
+    }
+
+    // The log is sent in the background, so this waits a little for the line to arrive.
+    public static string Since(int mark, string action)
+    {
+        for (int i = 0; i < 50; i++)
+        {
+            string line = Lines().Skip(mark).FirstOrDefault(l => l.Contains("action=" + action + "&"));
+            if (line != null)
+                return System.Web.HttpUtility.UrlDecode(line);
+            System.Threading.Thread.Sleep(100);
+        }
+        return null;
+    }
+}

@@ -73,6 +73,8 @@ namespace AuctionFinderBar
         public Toolbar()
         {
             InitializeComponent();
+            // Keeps the box at its designed width where the hosted text box reports no preferred width.
+            textSearchbox.TextBox.MinimumSize = new Size(190, 0);
             // Index 0 is the first genre entry.
             comboBox.SelectedIndex = 0;
             // Focus in the text box is raised as the band's own GotFocus, so it counts as focus on
@@ -1468,7 +1470,7 @@ namespace AuctionFinderBar
 
                 if (mDataCount[0] == 0)
                 {
-                    mMessagePanel.SetKeyword(mPageInfo.GetKeyword());
+                    mMessagePanel.SetKeyword(mPageInfo.ParamGet("G_KEYWORD"));
                     mMessagePanel.Visible = true;
                 }
                 else
@@ -1866,7 +1868,7 @@ namespace AuctionFinderBar
             if (!string.IsNullOrEmpty(mPageInfo.GetJanCode()))
                 return mPageInfo.GetJanCode();
 
-            return mPageInfo.GetKeyword();
+            return mPageInfo.ParamGet("G_KEYWORD");
         }
         public void SetSearchKeyword(string keyword)
         {

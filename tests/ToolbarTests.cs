@@ -236,6 +236,23 @@ public class ToolbarTests
     }
 
     [Fact]
+    public void TheOptionCallsFillTheBoxTheJanCodeAndTheStatus()
+    {
+        using (var host = new Host(Host.Startup))
+        {
+            host.Bar.SetSearchKeyword(" camera ");
+            host.Bar.AppendSearchKeyword(" lens ");
+            Assert.Equal("camera lens", Host.Field<ToolStripTextBox>(host.Bar, "textSearchbox").Text);
+            host.Bar.SetJancode("4901234567894");
+            Assert.Equal("4901234567894", host.Bar.GetSearchKeyword());
+            host.Bar.StatusMessage("ready");
+            Assert.Equal("ready", host.Browser.StatusText);
+            host.Bar.SearchPinpoint("4901234567894");
+            Assert.Equal(0, host.Bar.dataSetItems.Tables[0].Rows.Count);
+        }
+    }
+
+    [Fact]
     public void AMallPageShowsItsTabAndIsLoggedUnlessTheToolbarOpenedIt()
     {
         int mark = VendorLog.Mark();

@@ -160,14 +160,34 @@ public class ToolbarTests
     {
         using (var host = new Host(Host.Startup))
         {
+            // Searched more often than any other test searches a keyword, so it ranks first.
+            for (int i = 0; i < 5; i++)
+            {
+                int sent = VendorLog.Mark();
+                host.Bar.Search("カメラ");
+                Assert.NotNull(VendorLog.Since(sent, "keyword"));
+            }
             host.Bar.comboBox.SelectedIndex = 5;
-            var item = Host.Field<ToolStripMenuItem>(host.Bar, "toolStripMenuItem2");
-            item.Text = "2.ゲーム";
+            Host.Field<ToolStripDropDownButton>(host.Bar, "toolStripDownButton").ShowDropDown();
+            var item = Host.Field<ToolStripMenuItem>(host.Bar, "toolStripMenuItem1");
+            Assert.Equal("1.カメラ", item.Text);
             int mark = VendorLog.Mark();
             item.PerformClick();
-            Assert.Equal("ゲーム", Host.Field<ToolStripTextBox>(host.Bar, "textSearchbox").Text);
+            Assert.Equal("カメラ", Host.Field<ToolStripTextBox>(host.Bar, "textSearchbox").Text);
             Assert.Equal(0, host.Bar.comboBox.SelectedIndex);
-            Assert.Contains("rank=2&word=2.ゲーム", VendorLog.Since(mark, "ranking"));
+            Assert.Contains("rank=1&word=1.カメラ", VendorLog.Since(mark, "ranking"));
+            // With the API unreachable the entries stay as they were.
+            System.Net.IWebProxy proxy = System.Net.WebRequest.DefaultWebProxy;
+            System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("http://127.0.0.1:9");
+            try
+            {
+                Host.Field<ToolStripDropDownButton>(host.Bar, "toolStripDownButton").ShowDropDown();
+                Assert.Equal("1.カメラ", item.Text);
+            }
+            finally
+            {
+                System.Net.WebRequest.DefaultWebProxy = proxy;
+            }
             Host.Field<ToolStripMenuItem>(host.Bar, "toolStripMenuItem6").PerformClick();
             Assert.Equal("http://aucfan.com/", host.Browser.LocationURL);
         }

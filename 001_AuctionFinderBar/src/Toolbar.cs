@@ -446,6 +446,7 @@ namespace AuctionFinderBar
             this.toolStripDownButton.Text = "ランキング";
             this.toolStripDownButton.TextImageRelation = System.Windows.Forms.TextImageRelation.Overlay;
             this.toolStripDownButton.ToolTipText = "本日の検索キーワードランキング powered by aucfan";
+            this.toolStripDownButton.DropDownOpening += new System.EventHandler(this.PresetRankingValue);
             // 
             // toolStripSeparator2
             // 
@@ -2012,6 +2013,21 @@ namespace AuctionFinderBar
             // Setting Checked raises CheckedChanged only when the value differs. That handler then
             // writes the flag back to the registry and logs it.
             BtnOptionAutoSearch.Checked = mOptionAutoSearch;
+        }
+
+        private void PresetRankingValue(object sender, EventArgs e)
+        {
+            // 本日の検索キーワードランキングを取得し、各項目を "N.キーワード" にする。取得できない時はそのまま。
+            string buf = WebSearchGlobal.InfoTools.HttpRequestGet(WebSearchGlobal.Defines.cAPI_BASE_URL + "?page=Ranking&serial=" + new WebSearchGlobal.InfoTools().LoadPluginID(), "UTF-8");
+            if (buf.Length == 0)
+            {
+                return;
+            }
+            ToolStripMenuItem[] items = { toolStripMenuItem1, toolStripMenuItem2, toolStripMenuItem3, toolStripMenuItem4, toolStripMenuItem5 };
+            for (int i = 0; i < items.Length; i++)
+            {
+                items[i].Text = (i + 1) + "." + WebSearchGlobal.InfoTools.ParamGetString("rank" + (i + 1), buf);
+            }
         }
 
         private void CheckResize(object sender, EventArgs e)

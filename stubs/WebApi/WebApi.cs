@@ -7,6 +7,8 @@
 //   price range, sorted where asked, one page of the request's size, with the totals, in the XML
 //   shape and encoding that site's plug-in reads.
 // - The vendor's API records every request (stdout and the log file) and answers <code>100</code>.
+//   A ranking request (page=Ranking) also gets <rank1>..<rank5>: the keywords of the keyword log
+//   events (action=keyword) since the start, most searched first, ties in the order first seen.
 // - Anything else gets a 404.
 // Usage: mono WebApi.exe [port] [log file]
 using System;
@@ -113,7 +115,10 @@ static class WebApi
         if (VendorHosts.Contains(uri.Host))
         {
             Record(uri.ToString());
-            Write(stream, 200, "<?xml version=\"1.0\" encoding=\"UTF-8\"?><response><code>100</code></response>", Encoding.UTF8);
+            if (q["action"] == "keyword")
+                Count(q["keyword"] ?? "");
+            Write(stream, 200, "<?xml version=\"1.0\" encoding=\"UTF-8\"?><response><code>100</code>"
+                + (q["page"] == "Ranking" ? Ranking() : "") + "</response>", Encoding.UTF8);
         }
         else if (Malls.TryGetValue(uri.Host, out mall))
         {
@@ -133,6 +138,32 @@ static class WebApi
             Console.WriteLine(line);
             File.AppendAllText(logFile, line + "\n");
         }
+    }
+
+    // Keywords in the order first searched, and how often each was searched.
+    static readonly List<string> keywords = new List<string>();
+    static readonly Dictionary<string, int> searches = new Dictionary<string, int>();
+
+    static void Count(string keyword)
+    {
+        lock (keywords)
+        {
+            if (!searches.ContainsKey(keyword))
+            {
+                keywords.Add(keyword);
+                searches[keyword] = 0;
+            }
+            searches[keyword]++;
+        }
+    }
+
+    // Up to five of the keywords searched so far, most searched first; OrderBy keeps ties in the
+    // order first seen.
+    static string Ranking()
+    {
+        lock (keywords)
+            return string.Concat(keywords.OrderByDescending(k => searches[k]).Take(5)
+                .Select((k, i) => "<rank" + (i + 1) + ">" + E(k) + "</rank" + (i + 1) + ">"));
     }
 
     static void Write(Stream stream, int status, string body, Encoding enc)

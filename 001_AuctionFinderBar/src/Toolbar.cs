@@ -2018,7 +2018,7 @@ namespace AuctionFinderBar
         private void PresetRankingValue(object sender, EventArgs e)
         {
             // 本日の検索キーワードランキングを取得し、各項目を "N.キーワード" にする。取得できない時はそのまま。
-            string buf = WebSearchGlobal.InfoTools.HttpRequestGet(WebSearchGlobal.Defines.cAPI_BASE_URL + "?page=Ranking&serial=" + new WebSearchGlobal.InfoTools().LoadPluginID(), "UTF-8");
+            string buf = HttpRequestGet(WebSearchGlobal.Defines.cAPI_BASE_URL + "?page=Ranking&serial=" + new WebSearchGlobal.InfoTools().LoadPluginID(), "UTF-8");
             if (buf.Length == 0)
             {
                 return;

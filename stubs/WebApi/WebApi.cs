@@ -116,7 +116,8 @@ static class WebApi
         {
             Record(uri.ToString());
             if (q["action"] == "keyword")
-                Count(q["keyword"] ?? "");
+                lock (searched)
+                    searched.Add(q["keyword"] ?? "");
             Write(stream, 200, "<?xml version=\"1.0\" encoding=\"UTF-8\"?><response><code>100</code>"
                 + (q["page"] == "Ranking" ? Ranking() : "") + "</response>", Encoding.UTF8);
         }
@@ -140,30 +141,16 @@ static class WebApi
         }
     }
 
-    // Keywords in the order first searched, and how often each was searched.
-    static readonly List<string> keywords = new List<string>();
-    static readonly Dictionary<string, int> searches = new Dictionary<string, int>();
+    // The keywords of the keyword log events, in the order they arrived.
+    static readonly List<string> searched = new List<string>();
 
-    static void Count(string keyword)
-    {
-        lock (keywords)
-        {
-            if (!searches.ContainsKey(keyword))
-            {
-                keywords.Add(keyword);
-                searches[keyword] = 0;
-            }
-            searches[keyword]++;
-        }
-    }
-
-    // Up to five of the keywords searched so far, most searched first; OrderBy keeps ties in the
-    // order first seen.
+    // Up to five of the keywords searched so far, most searched first; GroupBy keeps the order
+    // first seen and OrderByDescending keeps it for ties.
     static string Ranking()
     {
-        lock (keywords)
-            return string.Concat(keywords.OrderByDescending(k => searches[k]).Take(5)
-                .Select((k, i) => "<rank" + (i + 1) + ">" + E(k) + "</rank" + (i + 1) + ">"));
+        lock (searched)
+            return string.Concat(searched.GroupBy(k => k).OrderByDescending(g => g.Count()).Take(5)
+                .Select((g, i) => "<rank" + (i + 1) + ">" + E(g.Key) + "</rank" + (i + 1) + ">"));
     }
 
     static void Write(Stream stream, int status, string body, Encoding enc)

@@ -71,6 +71,17 @@ public class SearchManagerTests
     }
 
     [Fact]
+    public void AKeywordWithoutAGenreSearchesEveryMall()
+    {
+        CSearchManager manager = Plugins.Manager();
+        var data = new Toolbar().dataSetItems;
+        var conditions = new WebSearchTools.CSearchPageInfo();
+        conditions.ParamSet("G_KEYWORD", "LP");
+        manager.Search(conditions, data);
+        Assert.Equal(10, data.Tables[0].Rows.Count);
+    }
+
+    [Fact]
     public void AKeywordWithNoMatchGivesNoRowsAndNoHits()
     {
         CSearchManager manager = Plugins.Manager();

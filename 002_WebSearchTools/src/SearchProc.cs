@@ -123,8 +123,8 @@ namespace WebSearchTools
 		public override bool ProcSetParam(CSearchPageInfo aParam)
 		{
 			string	lcat = aParam.ParamGet( "G_CATEGORY" );
-			// G_CATEGORY must parse as an int, or int.Parse throws before any lookup.
-			lcat = GetLCategory( int.Parse(lcat));
+			// An empty G_CATEGORY counts as no category; any other value must parse as an int.
+			lcat = GetLCategory( string.IsNullOrEmpty(lcat) ? 0 : int.Parse(lcat));
 			// An empty or "0" local code lets only the m_idx 0 instance run without a category;
 			// other instances stop here so the same search is not repeated.
 			if ( string.IsNullOrEmpty(lcat) || lcat=="0" ) {

@@ -1248,11 +1248,11 @@ namespace WebSearchTools
 
         private bool ProcSetGParam(CSearchPageInfo aInfo)
         {
-            // A G_CATEGORY of "0", or any number missing from the map, gives "". Index 0 then
+            // A G_CATEGORY of "0" or "", or any number missing from the map, gives "". Index 0 then
             // searches without a category, while every other index drops out, so the keyword-only
             // search runs once.
             var buff = aInfo.ParamGet("G_CATEGORY");
-            buff = GetLCategory(int.Parse(buff));
+            buff = GetLCategory(string.IsNullOrEmpty(buff) ? 0 : int.Parse(buff));
             if (string.IsNullOrEmpty(buff) || buff == "0")
             {
                 if (m_idx > 0)

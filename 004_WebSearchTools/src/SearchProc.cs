@@ -316,11 +316,11 @@ namespace WebSearchTools
                         if (! IsItemPage(aUrl,aDoc)) { return ""; }
                         String source = HtmlDocumentInnerHtml(aDoc);
                         // The title text has the marketplace tag stripped, then everything from
-                        // its last full-width colon on is removed.
+                        // its last full-width colon on, if it has one, is removed.
                         value = IsRegMatchValue(source,"\\<title\\s*?.*?\\>(?<1>.*?)\\</title\\s*?\\>");
                         if (value != "") {
                                 value = value.Replace("【楽天オークション】","");
-                                value = value.Remove(value.LastIndexOf("："));
+                                if (value.LastIndexOf("：") >= 0) { value = value.Remove(value.LastIndexOf("：")); }
                         }
                         return value;
                 }
@@ -423,9 +423,8 @@ namespace WebSearchTools
 					}
 				}
                                 if (IsItemPage(aUrl,aDoc)) {
-                                        // The lazy one-character match makes this capture only the
-                                        // first word character after "genre_id=".
-                                        r = new Regex("&genre_id=(?<1>\\w+?)");
+                                        // The whole run of word characters after "genre_id=" is captured.
+                                        r = new Regex("&genre_id=(?<1>\\w+)");
                                         m = r.Match(HtmlDocumentInnerHtml(aDoc));
                                         if (m.Success) {
                                                 value = m.Groups[1].Value;
@@ -498,8 +497,10 @@ namespace WebSearchTools
                 public override int GetGCategory(String aUrl,Object aDoc)
                 {
 			// Only slot 0 reports a shared category. Other slots return 0, meaning no category.
+			// GetCategoryWords turns the labels' middle dots into spaces; they are put back for
+			// the lookup.
 			if (m_idx == 0) {
-				String name = GetCategoryWords(aUrl,aDoc);
+				String name = GetCategoryWords(aUrl,aDoc).Replace(" ","・");
 				if (! String.IsNullOrEmpty(name) && m_global_key_map.Contains(name)) {
 					return (int)m_global_key_map[name];
 				}
@@ -668,8 +669,8 @@ namespace WebSearchTools
 				return false;
 			}
 			String value = aInfo.ParamGet("G_CATEGORY");
-			// Int32.Parse throws when G_CATEGORY is empty, for example with a keyword-only search.
-			value = GetLCategory(Int32.Parse(value));
+			// An empty G_CATEGORY, for example with a keyword-only search, counts as no category.
+			value = GetLCategory(String.IsNullOrEmpty(value) ? 0 : Int32.Parse(value));
 			// With no local genre, slot 0 still searches without a category and the other slots
 			// decline. This keeps duplicate category-less searches from running.
 			if (String.IsNullOrEmpty(value) || value == "0") {
@@ -861,22 +862,22 @@ namespace WebSearchTools
 				if (!String.IsNullOrEmpty(info.ParamGet("LR_E"))) {
 					int value2 = Int32.Parse(info.ParamGet("LR_E"));
 					if (value2 == 22) {
-						info.ParamSet("G_STATUS",info.ParamGet("1"));
+						info.ParamSet("G_STATUS","1");
 					}
 				}
 				if (!String.IsNullOrEmpty(info.ParamGet("LR_K"))) {
 					int value2 = Int32.Parse(info.ParamGet("LR_K"));
 					if (value2 == 1) {
-						info.ParamSet("G_FLG_NEW",info.ParamGet("1"));
+						info.ParamSet("G_FLG_NEW","1");
 					}
 				}
 				if (!String.IsNullOrEmpty(info.ParamGet("LR_SUB"))) {
 					int value2 = Int32.Parse(info.ParamGet("LR_SUB"));
 					if (value2 == 2 || value2 == 3) {
-						info.ParamSet("G_ABATCH",info.ParamGet("1"));
+						info.ParamSet("G_ABATCH","1");
 					}
 					else if (value2 == 4) {
-						info.ParamSet("G_ABATCH",info.ParamGet("2"));
+						info.ParamSet("G_ABATCH","2");
 					}
 				}
 				if (!String.IsNullOrEmpty(info.ParamGet("LR_TR"))) {

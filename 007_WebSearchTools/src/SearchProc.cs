@@ -160,8 +160,8 @@ namespace WebSearchTools
         public override bool ProcSetParam(CSearchPageInfo aParam)
         {
             string str = aParam.ParamGet("G_CATEGORY");
-            // int.Parse throws if G_CATEGORY is missing or not a number.
-            str = GetLCategory(int.Parse(str));
+            // A missing G_CATEGORY counts as no category; any other value must be a number.
+            str = GetLCategory(string.IsNullOrEmpty(str) ? 0 : int.Parse(str));
             if (string.IsNullOrEmpty(str) || str == "0")
             {//カテゴリなし
                 // Only instance 0 may search without a category. Other instances stop here, so the

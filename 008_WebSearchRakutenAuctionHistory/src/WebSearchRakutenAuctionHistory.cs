@@ -220,7 +220,7 @@ namespace WebSearchTools {
         public override bool ProcSetParam(CSearchPageInfo aParam)
         {
             string cat = aParam.ParamGet("G_CATEGORY");
-            cat = GetLCategory(Int32.Parse(cat));
+            cat = GetLCategory(string.IsNullOrEmpty(cat) ? 0 : Int32.Parse(cat));
             if (string.IsNullOrEmpty(cat) || cat == "0")
             {
                 if (m_idx > 0)

@@ -875,9 +875,8 @@ namespace WebSearchTools
         {
             string strParamValue;
             strParamValue = aParam.ParamGet("G_CATEGORY");
-            // G_CATEGORY must be numeric, because int.Parse throws on a missing or non-numeric
-            // value.
-            strParamValue = this.GetLCategory(int.Parse(strParamValue));
+            // A missing G_CATEGORY counts as no category; any other value must be numeric.
+            strParamValue = this.GetLCategory(string.IsNullOrEmpty(strParamValue) ? 0 : int.Parse(strParamValue));
             if (string.IsNullOrEmpty(strParamValue) || strParamValue == "0")
             {
                 // An empty or "0" local category is accepted only for slot 0. Other slots return

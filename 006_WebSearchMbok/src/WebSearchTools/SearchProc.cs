@@ -215,8 +215,8 @@ namespace WebSearchTools
         private bool ProcSetGParam(CSearchPageInfo aInfo)
         {
             string s = aInfo.ParamGet("G_CATEGORY");
-            // int.Parse throws if G_CATEGORY is missing or not numeric.
-            s = GetLCategory(int.Parse(s));
+            // A missing G_CATEGORY counts as no category; any other value must be numeric.
+            s = GetLCategory(string.IsNullOrEmpty(s) ? 0 : int.Parse(s));
             // With no category id, instance 0 still searches without a category, but the other
             // instances skip the search, since they would only repeat it.
             if (string.IsNullOrEmpty(s) || s == "0")

@@ -10,9 +10,8 @@ public class PluginRulesTests
     static object Plugin(string dll, out Type type)
     {
         type = Assembly.LoadFrom(Path.Combine(Plugins.BuildDir, dll)).GetType("WebSearchTools.SearchProc");
-        object plugin = Activator.CreateInstance(type);
         Plugins.ResetInstanceCounters();
-        return plugin;
+        return Activator.CreateInstance(type);
     }
 
     static object Call(object target, Type type, string method, params object[] args)
@@ -33,5 +32,25 @@ public class PluginRulesTests
         Assert.Equal("1", info.ParamGet("G_STATUS"));
         Assert.Equal("1", info.ParamGet("G_FLG_NEW"));
         Assert.Equal("2", info.ParamGet("G_ABATCH"));
+    }
+
+    [Fact]
+    public void AFetchThatEndsAfterAStopDoesNotFeedTheNextSearch()
+    {
+        Type type;
+        var history = (CSearchBase)Plugin("WebSearchBiddersAuctionHistory.dll", out type);
+        var dvd = Plugins.Conditions("DVD", 0);
+        Assert.Equal(CSearchBase.PROC_STATUS.PROC_OPEN, history.ProcSlice(dvd));
+        Assert.Equal(CSearchBase.PROC_STATUS.PROC_WAIT, history.ProcSlice(dvd));
+        history.ProcStop();
+        Assert.Equal(CSearchBase.PROC_STATUS.PROC_END, history.ProcSlice(dvd));
+        System.Threading.Thread.Sleep(1000);
+
+        var usb = Plugins.Conditions("USB", 0);
+        while (history.ProcSlice(usb) != CSearchBase.PROC_STATUS.PROC_END)
+            System.Threading.Thread.Sleep(10);
+        Assert.Equal(2, history.prop_items_count);
+        Assert.Contains("USB", history.prop_items[5, 0]);
+        Assert.Contains("USB", history.prop_items[5, 1]);
     }
 }

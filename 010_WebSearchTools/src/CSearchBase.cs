@@ -521,14 +521,17 @@ namespace WebSearchTools
                 WebRequest wr;
                 wr = WebRequest.Create(aUrl);
 
-                WebResponse resp = wr.GetResponse();
-                Stream st = resp.GetResponseStream();
-                StreamReader sr = new StreamReader(st, aEnc);
-                String ret;
-                ret = sr.ReadToEnd();
-                sr.Close();
+                // The response is closed even when reading its body fails.
+                using (WebResponse resp = wr.GetResponse())
+                {
+                    Stream st = resp.GetResponseStream();
+                    StreamReader sr = new StreamReader(st, aEnc);
+                    String ret;
+                    ret = sr.ReadToEnd();
+                    sr.Close();
 
-                return ret;
+                    return ret;
+                }
             }
             catch
             {
@@ -600,11 +603,13 @@ namespace WebSearchTools
 
  
             // Matches are taken from the original buffer, whose declarations are still present.
-            // Each declared prefix followed by ':' is then removed from element names in the
-            // cleaned text. The prefix is used as a regex pattern as it stands.
+            // Each declared prefix followed by ':' is then removed from element and attribute
+            // names in the cleaned text; text and attribute values keep it. The prefix is used as
+            // a regex pattern as it stands.
             for (Match objMatch = regText.Match(m_buf); objMatch.Success; objMatch = objMatch.NextMatch())
             {
-                aBuf = Regex.Replace(aBuf, objMatch.Groups[1].Value + ":", "");
+                string prefix = objMatch.Groups[1].Value + ":";
+                aBuf = Regex.Replace(aBuf, "(?<=</?)" + prefix + "|(?<=\\s)" + prefix + "(?=[\\w.-]+\\s*=)", "");
             }
             m_buf = aBuf;
         }
@@ -1174,7 +1179,12 @@ namespace WebSearchTools
         private void HttpGetCallback(IAsyncResult ar)
         {
             // Runs on a thread-pool thread. m_buf and m_status are written without locking and
-            // read by the thread polling ProcSlice. EndInvoke is never called.
+            // read by the thread polling ProcSlice. EndInvoke is never called. Only the latest
+            // fetch of a run still waiting counts: one that ends after a stop is dropped.
+            if (ar.AsyncState != m_connect || m_status != PROC_STATUS.PROC_WAIT)
+            {
+                return;
+            }
             m_buf = m_connect.m_buf;
             m_status = PROC_STATUS.PROC_CLOSE;
         }
@@ -1183,12 +1193,14 @@ namespace WebSearchTools
         //--------------------------------------------------------------
         public bool HttpGetThreadStart(string aUrl, string aEnc)
         {
+            // Each fetch has its own connection, so one that is still running after a stop
+            // writes only to its own.
+            m_connect = new WebSearchConnection();
             HttpRequestGetDelegete dlg = new HttpRequestGetDelegete(m_connect.HttpRequestGet);
             m_connect.m_enc_page = Encoding.GetEncoding(aEnc);
             m_connect.m_url = aUrl;
             m_status = PROC_STATUS.PROC_WAIT;
-            // Only one fetch may run at a time, because every request shares m_connect's fields.
-            dlg.BeginInvoke(new AsyncCallback(HttpGetCallback), null);
+            dlg.BeginInvoke(new AsyncCallback(HttpGetCallback), m_connect);
             return true;
         }
     }

@@ -28,13 +28,16 @@ namespace WebSearchTools
                 //２０１１／３／２３ 楽天検索のタイムアウトエラー防止用追加
                 wr.Timeout = 15000;
 
-                WebResponse resp = wr.GetResponse();
-                m_status = 1;
-                Stream st = resp.GetResponseStream();
-                StreamReader sr = new StreamReader(st, m_enc_page);
-                m_buf = sr.ReadToEnd();
-                sr.Close();
-                m_status = 2;
+                // The response is closed even when reading its body fails.
+                using (WebResponse resp = wr.GetResponse())
+                {
+                    m_status = 1;
+                    Stream st = resp.GetResponseStream();
+                    StreamReader sr = new StreamReader(st, m_enc_page);
+                    m_buf = sr.ReadToEnd();
+                    sr.Close();
+                    m_status = 2;
+                }
             }
             catch
             {

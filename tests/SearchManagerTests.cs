@@ -82,6 +82,16 @@ public class SearchManagerTests
     }
 
     [Fact]
+    public void ARowTheTableRefusesEndsOnlyItsOwnMall()
+    {
+        CSearchManager manager = Plugins.Manager();
+        var data = new Toolbar().dataSetItems;
+        data.Tables[0].Columns["MallName"].MaxLength = 5;
+        manager.Search(Plugins.Conditions("LP", 0), data);
+        Assert.Equal(new[] { 1, 1, 3, 4 }, data.Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => (int)r["MallID"]).OrderBy(m => m));
+    }
+
+    [Fact]
     public void AKeywordWithNoMatchGivesNoRowsAndNoHits()
     {
         CSearchManager manager = Plugins.Manager();

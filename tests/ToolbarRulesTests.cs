@@ -56,7 +56,7 @@ public class ToolbarRulesTests
         Assert.True(new ListViewItemComparer(0, 0, SortOrder.Ascending).Compare(a, b) > 0);
         Assert.True(new ListViewItemComparer(0, 0, SortOrder.Descending).Compare(a, b) < 0);
         Assert.True(new ListViewItemComparer(1, 1, SortOrder.Ascending).Compare(a, b) > 0);
-        Assert.Equal(0, new ListViewItemComparer(1, 1, SortOrder.Ascending).Compare(new ListViewItem(new[] { "", "1.2" }), new ListViewItem(new[] { "", "1.7" })));
+        Assert.True(new ListViewItemComparer(1, 1, SortOrder.Ascending).Compare(new ListViewItem(new[] { "", "1.2" }), new ListViewItem(new[] { "", "1.7" })) < 0);
         Assert.Equal(0, new ListViewItemComparer(1, 0, SortOrder.None).Compare(a, b));
         Assert.Equal(0, new ListViewItemComparer(5, 0, SortOrder.Ascending).Compare(a, b));
     }

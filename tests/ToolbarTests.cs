@@ -211,6 +211,7 @@ public class ToolbarTests
             host.Bar.Search("LP");
             DataGridView grid = Grid(Tabs(host.Bar).TabPages[0]);
             var row = (System.Data.DataRowView)grid.Rows[0].DataBoundItem;
+            row.Row["BidDate"] = DBNull.Value;
             int mark = VendorLog.Mark();
             var click = new DataGridViewCellMouseEventArgs(grid.Columns["sfColProductName"].Index, 0, 5, 5, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
             typeof(ListViewEx).GetMethod("sfDataGridView_CellMouseDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)

@@ -44,7 +44,10 @@ namespace AuctionFinderBar
 			RegistryKey rk = Registry.LocalMachine.OpenSubKey( BHOKeyName, true );
 			string guid = t.GUID.ToString( "B" );
 			if ( rk != null )
+			{
 				rk.DeleteSubKey( guid, false );
+				rk.Close();
+			}
 		}
 		#endregion
 		
@@ -52,12 +55,14 @@ namespace AuctionFinderBar
 		
 		public void SetSite( object site )
 		{
-			// A null site is ignored, so explorer keeps the last browser it was given.
+			// A null site releases the browser.
 			if ( site != null )
 			{
 				explorer = (InternetExplorer) site;
 				ShowBrowserBar( true );
 			}
+			else
+				explorer = null;
 		}
 		
 		public void GetSite( ref Guid guid, out object ppvSite )

@@ -54,10 +54,10 @@ namespace AuctionFinderBar
 				case 0:
 					return mOrder * string.Compare(item_x.SubItems[mColumn].Text, item_y.SubItems[mColumn].Text);
 				case 1:
-					// The float difference is truncated to int, so values less than 1 apart (such
-					// as 1.2 and 1.7) compare as equal. Text that cannot be parsed falls into the
-					// catch and also gives 0.
-					return (int)(mOrder * (float.Parse(item_x.SubItems[mColumn].Text) - float.Parse(item_y.SubItems[mColumn].Text)));
+					// The numbers are compared as floats, so values less than 1 apart (such as 1.2
+					// and 1.7) keep their order. Text that cannot be parsed falls into the catch and
+					// gives 0.
+					return mOrder * float.Parse(item_x.SubItems[mColumn].Text).CompareTo(float.Parse(item_y.SubItems[mColumn].Text));
 				}
 			}
 			catch
@@ -224,9 +224,11 @@ namespace AuctionFinderBar
 			PROC_MANAGER_STATUS		mstatus;
 
 			mstatus = PROC_MANAGER_STATUS.PROC_MANAGER_END;
+			int current = 0;
 			try {
 				for (int i=0; i<m_search_count; i++)
 				{
+					current = i;
 					if (m_search_status[i] == CSearchBase.PROC_STATUS.PROC_PAGE)
 					{
 						//各サブの現在の状態が検索中なら・・・
@@ -301,6 +303,10 @@ namespace AuctionFinderBar
 			}
 			catch (System.Exception)
 			{
+				// Only the plug-in that failed, for example with a row the table refuses, ends;
+				// the others go on with the next call.
+				m_search_status[current] = CSearchBase.PROC_STATUS.PROC_END;
+				mstatus = PROC_MANAGER_STATUS.PROC_MANAGER_RUN;
 			}
 			return mstatus;
 		}

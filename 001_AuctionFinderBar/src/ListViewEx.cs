@@ -541,7 +541,7 @@ namespace AuctionFinderBar {
 						string imageUrl = (string)dgv["sfColImageUrl", rowIndex].Value;
 						string end;
 						if (string.IsNullOrEmpty(
-							(string)dgv["sfColBidDate", rowIndex].Value)) {
+							dgv["sfColBidDate", rowIndex].Value as string)) {
 							end = dgv["sfColRemain", rowIndex].Value.ToString();
 						} else {
 							DateTime dt = DateTime.ParseExact(dgv["sfColBidDate", rowIndex].Value.ToString(), "M月d日",

@@ -53,4 +53,19 @@ public class PluginRulesTests
         Assert.Contains("USB", history.prop_items[5, 0]);
         Assert.Contains("USB", history.prop_items[5, 1]);
     }
+
+    [Fact]
+    public void YahooEndTimesTakeTheNearestYearAndAnUnreadableOneStaysEmpty()
+    {
+        Type type;
+        var yahoo = (CSearchBase)Plugin("WebSearchYahoo.dll", out type);
+        DateTime end = DateTime.Now.AddMonths(3);
+        var doc = new System.Xml.XmlDocument();
+        doc.LoadXml("<AuctionSearchResult totalAuctions=\"2\" totalPage=\"1\"><item><title>a</title><price>100</price><bids>0</bids>"
+            + "<endtime>" + end.ToString("M月d日 H時m分") + "</endtime></item><item><title>b</title><price>200</price><bids>0</bids><endtime>未定</endtime></item></AuctionSearchResult>");
+        Assert.Equal(true, Call(yahoo, type, "Analyze", doc));
+        Assert.Equal(2, yahoo.prop_items_count);
+        Assert.Equal(end.ToString("yyyy/MM/dd HH:mm"), yahoo.prop_items[35, 0]);
+        Assert.Equal("", yahoo.prop_items[35, 1]);
+    }
 }

@@ -269,10 +269,9 @@ namespace WebSearchTools
                     m_searchcount_total = nTotalCount;
                 }
 
-                // Integer division plus one always gives at least 1, so the check below never
-                // fires. An exact multiple gets one extra page: 100 results at 50 per page gives 3
-                // pages, and 0 results gives 1.
-                m_maxpage = (m_searchcount_total / m_itemsperpage) + 1;
+                // The division rounds up: 100 results at 50 per page give 2 pages, 101 give 3, and
+                // 0 results give 0, which the check below turns into 1.
+                m_maxpage = (m_searchcount_total + m_itemsperpage - 1) / m_itemsperpage;
                 if(m_maxpage == 0)
                 {
                     m_maxpage = 1;
@@ -393,7 +392,15 @@ namespace WebSearchTools
                 m_items[index++, m_items_count] = "http://www.bidders.co.jp/eval/user/" + XmlNodeText(nodeItem, "ExhibitorId");
 
                 // @active_time // 出品時間or入札時間	入札時間を表示する場合は出品時間から計算してください。
-                m_items[index++, m_items_count] = DateTime.ParseExact(XmlNodeText(nodeItem, "EndDate"), "M/d H:m", null).ToString("yyyy/MM/dd HH:mm");
+                // The end date has no year: a date more than half a year before now is next year's.
+                // A date that does not match leaves the column empty.
+                DateTime endDate;
+                bool isEndDate = DateTime.TryParseExact(XmlNodeText(nodeItem, "EndDate"), "M/d H:m", null, System.Globalization.DateTimeStyles.None, out endDate);
+                if (endDate < DateTime.Now.AddMonths(-6))
+                {
+                    endDate = endDate.AddYears(1);
+                }
+                m_items[index++, m_items_count] = isEndDate ? endDate.ToString("yyyy/MM/dd HH:mm") : "";
                 // @delete_flg // 商品削除フラグ	0:有効   1:削除
                 m_items[index++, m_items_count] = "";
 

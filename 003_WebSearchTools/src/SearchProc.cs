@@ -344,16 +344,9 @@ namespace WebSearchTools
 
                 // 終了時刻
                 string strimp = XmlNodeText(nodeItem, "endtime").Replace(" ", "");
-                // The spaces are removed first so the text fits the format exactly. The text has
-                // no year: a date more than half a year before now is next year's. A value that
+                // The spaces are removed first so the text fits the format exactly. A value that
                 // does not match leaves the column empty.
-                DateTime dt;
-                bool isEndTime = DateTime.TryParseExact(strimp, "M月d日H時m分", null, System.Globalization.DateTimeStyles.None, out dt);
-                if (dt < DateTime.Now.AddMonths(-6))
-                {
-                    dt = dt.AddYears(1);
-                }
-                m_items[col_idx++, m_items_count] = isEndTime ? dt.ToString("yyyy/MM/dd HH:mm") : "";
+                m_items[col_idx++, m_items_count] = EndTimeText(strimp, "M月d日H時m分");
 
                 // 出品カテゴリ
                 m_items[col_idx++, m_items_count] = "";

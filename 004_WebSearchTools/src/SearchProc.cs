@@ -320,7 +320,8 @@ namespace WebSearchTools
                         value = IsRegMatchValue(source,"\\<title\\s*?.*?\\>(?<1>.*?)\\</title\\s*?\\>");
                         if (value != "") {
                                 value = value.Replace("【楽天オークション】","");
-                                if (value.LastIndexOf("：") >= 0) { value = value.Remove(value.LastIndexOf("：")); }
+                                int colon = value.LastIndexOf("：");
+                                if (colon >= 0) { value = value.Remove(colon); }
                         }
                         return value;
                 }

@@ -438,6 +438,24 @@ namespace WebSearchTools
         }
 
         //--------------------------------------------------------------
+        // 年のない終了日時を "yyyy/MM/dd HH:mm" にして返す
+        //--------------------------------------------------------------
+        protected String EndTimeText(String aText, String aFormat)
+        {
+            // The text has no year: a date more than half a year before now is next year's. Text
+            // that does not match aFormat gives "".
+            DateTime dt;
+            if (!DateTime.TryParseExact(aText, aFormat, null, System.Globalization.DateTimeStyles.None, out dt))
+            {
+                return "";
+            }
+            if (dt < DateTime.Now.AddMonths(-6))
+            {
+                dt = dt.AddYears(1);
+            }
+            return dt.ToString("yyyy/MM/dd HH:mm");
+        }
+        //--------------------------------------------------------------
         // Xmlから文字列を取得結果に変換した文字列を返す
         //    単精度浮動小数点数に変換してから返す
         //--------------------------------------------------------------

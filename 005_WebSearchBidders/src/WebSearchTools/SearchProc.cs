@@ -392,15 +392,8 @@ namespace WebSearchTools
                 m_items[index++, m_items_count] = "http://www.bidders.co.jp/eval/user/" + XmlNodeText(nodeItem, "ExhibitorId");
 
                 // @active_time // 出品時間or入札時間	入札時間を表示する場合は出品時間から計算してください。
-                // The end date has no year: a date more than half a year before now is next year's.
                 // A date that does not match leaves the column empty.
-                DateTime endDate;
-                bool isEndDate = DateTime.TryParseExact(XmlNodeText(nodeItem, "EndDate"), "M/d H:m", null, System.Globalization.DateTimeStyles.None, out endDate);
-                if (endDate < DateTime.Now.AddMonths(-6))
-                {
-                    endDate = endDate.AddYears(1);
-                }
-                m_items[index++, m_items_count] = isEndDate ? endDate.ToString("yyyy/MM/dd HH:mm") : "";
+                m_items[index++, m_items_count] = EndTimeText(XmlNodeText(nodeItem, "EndDate"), "M/d H:m");
                 // @delete_flg // 商品削除フラグ	0:有効   1:削除
                 m_items[index++, m_items_count] = "";
 

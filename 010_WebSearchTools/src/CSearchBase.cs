@@ -111,7 +111,7 @@ namespace WebSearchTools
 
         private WebSearchConnection m_connect = new WebSearchConnection();
 
-        private delegate void HttpRequestGetDelegete();
+        private delegate void HttpRequestGetDelegate();
 
         //--------------------------------------------------------------
 		public CSearchBase()
@@ -657,7 +657,7 @@ namespace WebSearchTools
                 }
             }
             // The large constant keeps the left side positive, so % never yields a negative value.
-            // The sum is at most 12*... = 216.
+            // The sum is at most 6*9 + 3*6*9 = 216.
             int checkDigit = (10000 - sum) % 10;
             if (int.Parse(aCode.Substring(12, 1)) != checkDigit)
             {
@@ -1214,7 +1214,7 @@ namespace WebSearchTools
             // Each fetch has its own connection, so one that is still running after a stop
             // writes only to its own.
             m_connect = new WebSearchConnection();
-            HttpRequestGetDelegete dlg = new HttpRequestGetDelegete(m_connect.HttpRequestGet);
+            HttpRequestGetDelegate dlg = new HttpRequestGetDelegate(m_connect.HttpRequestGet);
             m_connect.m_enc_page = Encoding.GetEncoding(aEnc);
             m_connect.m_url = aUrl;
             m_status = PROC_STATUS.PROC_WAIT;

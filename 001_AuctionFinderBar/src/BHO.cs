@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using SHDocVw;
-using AuctionFinderBar;
 
 namespace AuctionFinderBar
 {

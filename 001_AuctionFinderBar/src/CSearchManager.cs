@@ -102,14 +102,14 @@ namespace AuctionFinderBar
 
 			//すべてのWebSearch*.dllファイルを列挙する
 			string[] plugins = Directory.GetFiles(pluginPath, "WebSearch*.dll");
-			foreach (string path in (string[])plugins) {
+			foreach (string path in plugins) {
 
 				try {
 					// The shared WebSearchToolz library also matches the WebSearch*.dll pattern,
 					// but it holds no plugins, so it is skipped.
 					if (Path.GetFileName(path).ToLower() == "websearchtoolz.dll") continue;
 					Assembly asm = Assembly.LoadFrom(path);
-					foreach (Type type in (Type[])asm.GetTypes()) {
+					foreach (Type type in asm.GetTypes()) {
 
 						if (type.IsClass && type.IsPublic &&
 							!type.IsAbstract &&

@@ -109,7 +109,7 @@ namespace AuctionFinderBar
         private string CheckPluginID()
         {
             // レジストリからプラグインIDを取得する
-            RegistryKey skProduct = Registry.LocalMachine.OpenSubKey(@"Software\IXTAVO,Inc.\AuctionFinderPlugin\", false);
+            RegistryKey skProduct = Registry.LocalMachine.OpenSubKey(WebSearchGlobal.Defines.cREGPATH, false);
             string strPluginID = "";
 
             // キーが無いときは空文字

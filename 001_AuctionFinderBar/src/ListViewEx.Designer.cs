@@ -25,7 +25,7 @@ namespace AuctionFinderBar
 		private System.Data.DataColumn dataColumnStoreUrl;
 		private System.Data.DataColumn dataColumnAverageRating;
 		private System.Data.DataColumn dataColumnCustomerRating;
-		private System.Data.DataColumn dataColumnCumtomerReviews;
+		private System.Data.DataColumn dataColumnCustomerReviews;
 		private System.Data.DataColumn dataColumnProductCode;
 		private System.Data.DataColumn dataColumnIsAdult;
 		private System.Data.DataColumn dataColumnIsAvailable;
@@ -82,8 +82,8 @@ namespace AuctionFinderBar
 		private System.Windows.Forms.DataGridViewTextBoxColumn sfColStoreUrl;
 		private System.Windows.Forms.DataGridViewTextBoxColumn sfColAverageRating;
 		private System.Windows.Forms.DataGridViewTextBoxColumn sfColCustomerRating;
-		private System.Windows.Forms.DataGridViewTextBoxColumn sfColCcumtomerReviews;
-		private System.Windows.Forms.DataGridViewTextBoxColumn sfProductCode;
+		private System.Windows.Forms.DataGridViewTextBoxColumn sfColCustomerReviews;
+		private System.Windows.Forms.DataGridViewTextBoxColumn sfColProductCode;
 		private System.Windows.Forms.DataGridViewCheckBoxColumn isAdultDataGridViewCheckBoxColumn;
 		private System.Windows.Forms.DataGridViewCheckBoxColumn isAvailableDataGridViewCheckBoxColumn;
 		private System.Windows.Forms.DataGridViewTextBoxColumn sfColJanCode;
@@ -189,7 +189,7 @@ namespace AuctionFinderBar
 			this.dataColumnStoreUrl = new System.Data.DataColumn();
 			this.dataColumnAverageRating = new System.Data.DataColumn();
 			this.dataColumnCustomerRating = new System.Data.DataColumn();
-			this.dataColumnCumtomerReviews = new System.Data.DataColumn();
+			this.dataColumnCustomerReviews = new System.Data.DataColumn();
 			this.dataColumnProductCode = new System.Data.DataColumn();
 			this.dataColumnIsAdult = new System.Data.DataColumn();
 			this.dataColumnIsAvailable = new System.Data.DataColumn();
@@ -237,8 +237,8 @@ namespace AuctionFinderBar
 			this.sfColStoreUrl = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.sfColAverageRating = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.sfColCustomerRating = new System.Windows.Forms.DataGridViewTextBoxColumn();
-			this.sfColCcumtomerReviews = new System.Windows.Forms.DataGridViewTextBoxColumn();
-			this.sfProductCode = new System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.sfColCustomerReviews = new System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.sfColProductCode = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.isAdultDataGridViewCheckBoxColumn = new System.Windows.Forms.DataGridViewCheckBoxColumn();
 			this.isAvailableDataGridViewCheckBoxColumn = new System.Windows.Forms.DataGridViewCheckBoxColumn();
 			this.sfColJanCode = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -308,8 +308,8 @@ namespace AuctionFinderBar
             this.sfColStoreUrl,
             this.sfColAverageRating,
             this.sfColCustomerRating,
-            this.sfColCcumtomerReviews,
-            this.sfProductCode,
+            this.sfColCustomerReviews,
+            this.sfColProductCode,
             this.isAdultDataGridViewCheckBoxColumn,
             this.isAvailableDataGridViewCheckBoxColumn,
             this.sfColJanCode,
@@ -376,7 +376,7 @@ namespace AuctionFinderBar
             this.dataColumnStoreUrl,
             this.dataColumnAverageRating,
             this.dataColumnCustomerRating,
-            this.dataColumnCumtomerReviews,
+            this.dataColumnCustomerReviews,
             this.dataColumnProductCode,
             this.dataColumnIsAdult,
             this.dataColumnIsAvailable,
@@ -461,10 +461,10 @@ namespace AuctionFinderBar
 			this.dataColumnCustomerRating.DataType = typeof(float);
 			this.dataColumnCustomerRating.DefaultValue = -1F;
 			// 
-			// dataColumnCumtomerReviews
+			// dataColumnCustomerReviews
 			// 
-			this.dataColumnCumtomerReviews.ColumnName = "CumtomerReviews";
-			this.dataColumnCumtomerReviews.DataType = typeof(int);
+			this.dataColumnCustomerReviews.ColumnName = "CustomerReviews";
+			this.dataColumnCustomerReviews.DataType = typeof(int);
 			// 
 			// dataColumnProductCode
 			// 
@@ -838,21 +838,21 @@ namespace AuctionFinderBar
 			this.sfColCustomerRating.ReadOnly = true;
 			this.sfColCustomerRating.Visible = false;
 			// 
-			// sfColCcumtomerReviews
+			// sfColCustomerReviews
 			// 
-			this.sfColCcumtomerReviews.DataPropertyName = "CumtomerReviews";
-			this.sfColCcumtomerReviews.HeaderText = "CumtomerReviews";
-			this.sfColCcumtomerReviews.Name = "sfColCcumtomerReviews";
-			this.sfColCcumtomerReviews.ReadOnly = true;
-			this.sfColCcumtomerReviews.Visible = false;
+			this.sfColCustomerReviews.DataPropertyName = "CustomerReviews";
+			this.sfColCustomerReviews.HeaderText = "CustomerReviews";
+			this.sfColCustomerReviews.Name = "sfColCustomerReviews";
+			this.sfColCustomerReviews.ReadOnly = true;
+			this.sfColCustomerReviews.Visible = false;
 			// 
-			// sfProductCode
+			// sfColProductCode
 			// 
-			this.sfProductCode.DataPropertyName = "ProductCode";
-			this.sfProductCode.HeaderText = "ProductCode";
-			this.sfProductCode.Name = "sfProductCode";
-			this.sfProductCode.ReadOnly = true;
-			this.sfProductCode.Visible = false;
+			this.sfColProductCode.DataPropertyName = "ProductCode";
+			this.sfColProductCode.HeaderText = "ProductCode";
+			this.sfColProductCode.Name = "sfColProductCode";
+			this.sfColProductCode.ReadOnly = true;
+			this.sfColProductCode.Visible = false;
 			// 
 			// isAdultDataGridViewCheckBoxColumn
 			// 

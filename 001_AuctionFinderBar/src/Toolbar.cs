@@ -139,7 +139,7 @@ namespace AuctionFinderBar
         private DataColumn dataColumnStoreUrl;
         private DataColumn dataColumnAverageRating;
         private DataColumn dataColumnCustomerRating;
-        private DataColumn dataColumnCumtomerReviews;
+        private DataColumn dataColumnCustomerReviews;
         private DataColumn dataColumnProductCode;
         private DataColumn dataColumnIsAdult;
         private DataColumn dataColumnIsAvailable;
@@ -215,7 +215,7 @@ namespace AuctionFinderBar
             this.dataColumnStoreUrl = new System.Data.DataColumn();
             this.dataColumnAverageRating = new System.Data.DataColumn();
             this.dataColumnCustomerRating = new System.Data.DataColumn();
-            this.dataColumnCumtomerReviews = new System.Data.DataColumn();
+            this.dataColumnCustomerReviews = new System.Data.DataColumn();
             this.dataColumnProductCode = new System.Data.DataColumn();
             this.dataColumnIsAdult = new System.Data.DataColumn();
             this.dataColumnIsAvailable = new System.Data.DataColumn();
@@ -470,7 +470,7 @@ namespace AuctionFinderBar
             this.ButtonSearch.Size = new System.Drawing.Size(47, 30);
             this.ButtonSearch.Text = " 検 索 ";
             this.ButtonSearch.ToolTipText = "キーワードで商品を検索します";
-            this.ButtonSearch.Click += new System.EventHandler(this.BtnStop_Click);
+            this.ButtonSearch.Click += new System.EventHandler(this.ButtonSearch_Click);
             // 
             // textSearchbox
             // 
@@ -675,7 +675,7 @@ namespace AuctionFinderBar
             this.dataColumnStoreUrl,
             this.dataColumnAverageRating,
             this.dataColumnCustomerRating,
-            this.dataColumnCumtomerReviews,
+            this.dataColumnCustomerReviews,
             this.dataColumnProductCode,
             this.dataColumnIsAdult,
             this.dataColumnIsAvailable,
@@ -760,10 +760,10 @@ namespace AuctionFinderBar
             this.dataColumnCustomerRating.DataType = typeof(float);
             this.dataColumnCustomerRating.DefaultValue = -1F;
             // 
-            // dataColumnCumtomerReviews
+            // dataColumnCustomerReviews
             // 
-            this.dataColumnCumtomerReviews.ColumnName = "CumtomerReviews";
-            this.dataColumnCumtomerReviews.DataType = typeof(int);
+            this.dataColumnCustomerReviews.ColumnName = "CustomerReviews";
+            this.dataColumnCustomerReviews.DataType = typeof(int);
             // 
             // dataColumnProductCode
             // 
@@ -926,7 +926,7 @@ namespace AuctionFinderBar
             this.Name = "Toolbar";
             this.Size = new System.Drawing.Size(1021, 200);
             this.Title = SF_TITLE;
-            this.ExplorerAttached += new System.EventHandler(this.ToolbarToolbar_ExplorerAttached);
+            this.ExplorerAttached += new System.EventHandler(this.Toolbar_ExplorerAttached);
             this.Scroll += new System.Windows.Forms.ScrollEventHandler(this.Toolbar_Scroll);
             this.Resize += new System.EventHandler(this.CheckResize);
             this.toolStripContainer1.ContentPanel.ResumeLayout(false);
@@ -948,7 +948,7 @@ namespace AuctionFinderBar
 
         #region Form Events
 
-        private void ToolbarToolbar_ExplorerAttached(object sender, EventArgs e)
+        private void Toolbar_ExplorerAttached(object sender, EventArgs e)
         {
             InitToolbar();
         }
@@ -1139,7 +1139,7 @@ namespace AuctionFinderBar
             Data_Clear();
         }
 
-        private void BtnStop_Click(object sender, System.EventArgs e)
+        private void ButtonSearch_Click(object sender, System.EventArgs e)
         {
             // textSearchbox is disabled only while Search or SearchMore runs. So this one button
             // starts a search when the box is enabled and stops the running search when it is not;
@@ -1221,7 +1221,7 @@ namespace AuctionFinderBar
         /// <returns>true=更新日を確認した false=確認すべき</returns>
         private bool CheckUpdateDate()
         {
-            RegistryKey regKey = Registry.CurrentUser.OpenSubKey( "Software\\IXTAVO,Inc.\\AuctionFinderPlugin\\" , false );
+            RegistryKey regKey = Registry.CurrentUser.OpenSubKey( WebSearchGlobal.Defines.cREGPATH , false );
             string updateString;
             DateTime Now = DateTime.Now;
             // Month and day are not zero-padded, so the stamp has six to eight digits. It is only
@@ -1241,7 +1241,7 @@ namespace AuctionFinderBar
             {
                 return true;
             }
-            regKey = Registry.CurrentUser.CreateSubKey( "Software\\IXTAVO,Inc.\\AuctionFinderPlugin\\" );
+            regKey = Registry.CurrentUser.CreateSubKey( WebSearchGlobal.Defines.cREGPATH );
             regKey.SetValue( "UPDATE_CHEKED" , today);
             regKey.Close();
 
@@ -1254,7 +1254,7 @@ namespace AuctionFinderBar
         /// <returns>true=登録済み false=未登録</returns>
         private bool CheckUserID()
         {
-            RegistryKey regKey = Registry.CurrentUser.OpenSubKey( "Software\\IXTAVO,Inc.\\AuctionFinderPlugin\\" , false );
+            RegistryKey regKey = Registry.CurrentUser.OpenSubKey( WebSearchGlobal.Defines.cREGPATH , false );
             if(regKey == null)
             {
                 return false;
@@ -1275,7 +1275,7 @@ namespace AuctionFinderBar
         /// <returns>true=登録済み false=未登録</returns>
         private bool CheckRegistered()
         {
-            RegistryKey regKey = Registry.CurrentUser.OpenSubKey( "Software\\IXTAVO,Inc.\\AuctionFinderPlugin\\" , false );
+            RegistryKey regKey = Registry.CurrentUser.OpenSubKey( WebSearchGlobal.Defines.cREGPATH , false );
             if(regKey == null)
             {
                 return false;
@@ -1767,8 +1767,6 @@ namespace AuctionFinderBar
 
         public void Search()
         {
-            bool pinpoint_enabled = ButtonPinpoint.Enabled;
-
             StatusMessage("AuctionFinder: 商品を検索しています");
             // Lets the status text paint before the blocking search call.
             Application.DoEvents();
@@ -1806,7 +1804,6 @@ namespace AuctionFinderBar
 
         public void SearchMore()
         {
-            bool pinpoint_enabled = ButtonPinpoint.Enabled;
             StatusMessage("AuctionFinder: さらに商品情報を取得しています");
             Application.DoEvents();
 
@@ -1944,7 +1941,7 @@ namespace AuctionFinderBar
         {
             try
             {
-                RegistryKey regKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey( "Software\\IXTAVO,Inc.\\AuctionFinderPlugin\\" , RegistryKeyPermissionCheck.ReadWriteSubTree );
+                RegistryKey regKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey( WebSearchGlobal.Defines.cREGPATH , RegistryKeyPermissionCheck.ReadWriteSubTree );
                 if(regKey == null)
                 {
                     return;
@@ -1964,7 +1961,7 @@ namespace AuctionFinderBar
 
                 // A missing key returns 0 (off), while a missing value or a read error returns 1
                 // (on). A value that is not a DWORD makes the cast throw and lands in the catch.
-                RegistryKey regKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey( "Software\\IXTAVO,Inc.\\AuctionFinderPlugin\\" , RegistryKeyPermissionCheck.ReadSubTree );
+                RegistryKey regKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey( WebSearchGlobal.Defines.cREGPATH , RegistryKeyPermissionCheck.ReadSubTree );
                 if(regKey == null)
                 {
                     return 0;

@@ -36,7 +36,7 @@ namespace AuctionFinderBar {
 			// 商品リストイベント
 			this.sfListView.DrawItem += new DrawListViewItemEventHandler(this.sfListView_DrawItem);
 			// Items open on double-click only, and only with the left button.
-			this.sfListView.MouseDoubleClick += new MouseEventHandler(this.sfListView_MouseUp);
+			this.sfListView.MouseDoubleClick += new MouseEventHandler(this.sfListView_MouseDoubleClick);
 			this.sfListView.SelectedIndexChanged += new EventHandler(sfListView_SelectedIndexChanged);
 			this.sfListView.MouseHover += new EventHandler(sfListView_MouseHover);
 
@@ -94,9 +94,7 @@ namespace AuctionFinderBar {
 		}
 
 		private RectangleF ConvRect(int org_x, int org_y, Rectangle rect) {
-			float correct_x = 0.0F;
-			float correct_y = 0.0F;
-			return new RectangleF(correct_x + org_x + rect.X, correct_y + org_y + rect.Y, rect.Width, rect.Height);
+			return new RectangleF(org_x + rect.X, org_y + rect.Y, rect.Width, rect.Height);
 		}
 
 		public void BeginUpdate() {
@@ -198,7 +196,7 @@ namespace AuctionFinderBar {
 				if (this.sfListView.View == View.LargeIcon) {
 					RectangleF rect;
 
-					SolidBrush sliver = new SolidBrush(Color.FromArgb(coreColor.R, coreColor.G, coreColor.B));
+					SolidBrush textBrush = new SolidBrush(Color.FromArgb(coreColor.R, coreColor.G, coreColor.B));
 					Font font = this.sfListView.Font;
 					StringFormat format = new StringFormat();
 					int i = e.ItemIndex;
@@ -208,7 +206,7 @@ namespace AuctionFinderBar {
 					string price = " - 円";
 					string itemnm = " - 件";
 					if (this.sfListView.Items[i].SubItems.Count > 0) {
-						mallId = int.Parse(this.sfListView.Items[i].SubItems[0].Text);
+						mallId = int.Parse(this.sfListView.Items[i].SubItems[IDX_MALLID].Text);
 						// The logo lookup below still needs mallId to be a key in mIdx.
 						if (mallId >= this.mImageListMall.Images.Count) {
 							mallId = 0;
@@ -237,7 +235,7 @@ namespace AuctionFinderBar {
 					// 商品名
 					format.Alignment = StringAlignment.Near;
 					rect = ConvRect(e.Bounds.Location.X, e.Bounds.Y, mRects[0]);
-					e.Graphics.DrawString(productName, font, sliver, rect, format);
+					e.Graphics.DrawString(productName, font, textBrush, rect, format);
 
 					// モールロゴ
 					rect = ConvRect(e.Bounds.Location.X, e.Bounds.Y, mRects[1]);
@@ -246,7 +244,7 @@ namespace AuctionFinderBar {
 					// 現在価格
 					rect = ConvRect(e.Bounds.Location.X, e.Bounds.Y, mRects[2]);
 					format.Alignment = StringAlignment.Near;
-					e.Graphics.DrawString(price, font, sliver, rect, format);
+					e.Graphics.DrawString(price, font, textBrush, rect, format);
 
 					string ratingUrl = "";
 					if (this.sfListView.Items[i].SubItems.Count > IDX_RATINGURL) {
@@ -269,10 +267,9 @@ namespace AuctionFinderBar {
 						if (IsLessTime(ymd)) {
 							e.Graphics.DrawString(ymd, font, Brushes.Red, rect, format);
 						} else {
-							e.Graphics.DrawString(ymd, font, sliver, rect, format);
+							e.Graphics.DrawString(ymd, font, textBrush, rect, format);
 						}
-					} catch (Exception ex) {
-						ex.ToString();
+					} catch {
 					}
 
 					// 即決価格有りマーク
@@ -290,7 +287,7 @@ namespace AuctionFinderBar {
 					}
 					rect = ConvRect(e.Bounds.Location.X, e.Bounds.Y, mRects[8]);
 					format.Alignment = StringAlignment.Near;
-					e.Graphics.DrawString(itemnm, font, sliver, rect, format);
+					e.Graphics.DrawString(itemnm, font, textBrush, rect, format);
 				}
 
 				e.Graphics.Dispose();
@@ -298,7 +295,7 @@ namespace AuctionFinderBar {
 			}
 		}
 
-		private void sfListView_MouseUp(object sender, MouseEventArgs e) {
+		private void sfListView_MouseDoubleClick(object sender, MouseEventArgs e) {
 			if (e.Button == MouseButtons.Left) {
 				ListViewItem lstItem = this.sfListView.GetItemAt(e.X, e.Y);
 				if (lstItem != null) {
@@ -346,7 +343,7 @@ namespace AuctionFinderBar {
 									// The "M月d日" format carries no year or time. The result is the
 									// current year at 00:00, so "3月5日" is logged as yyyy/03/05
 									// 00:00.
-									DateTime dt = DateTime.ParseExact(this.sfListView.Items[idx].SubItems[5].Text, "M月d日",
+									DateTime dt = DateTime.ParseExact(this.sfListView.Items[idx].SubItems[IDX_BID_DATE].Text, "M月d日",
 										System.Globalization.DateTimeFormatInfo.CurrentInfo);
 									end = dt.ToString("yyyy/MM/dd HH:mm");
 								}
@@ -407,7 +404,7 @@ namespace AuctionFinderBar {
 		private void sfDataGridView_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e) {
 			try {
 				DataGridView dgv = (DataGridView)sender;
-				int malid = 0;
+				int mallId = 0;
 				if (e.RowIndex < 0) {
 					return;
 				}
@@ -420,17 +417,17 @@ namespace AuctionFinderBar {
 						if (this.mImageListMall.Images.Count == 0) {
 							break;
 						}
-						malid = (int)dgv[colName, e.RowIndex].Value;
+						mallId = (int)dgv[colName, e.RowIndex].Value;
 						// Ids below 100 pick their own logo. An id of 100 or more reuses the logo
 						// of id - 100, so 103 shows the logo for 3. Either way the id must be a
 						// key in mIdx.
-						if (malid < 100 && malid < this.mImageListMall.Images.Count) {
-							e.Value = this.mImageListMall.Images[this.mIdx[malid]];
+						if (mallId < 100 && mallId < this.mImageListMall.Images.Count) {
+							e.Value = this.mImageListMall.Images[this.mIdx[mallId]];
 							e.FormattingApplied = true;
 							break;
 						}
-						if ((malid - 100) < this.mImageListMall.Images.Count) {
-							e.Value = this.mImageListMall.Images[this.mIdx[(malid - 100)]];
+						if ((mallId - 100) < this.mImageListMall.Images.Count) {
+							e.Value = this.mImageListMall.Images[this.mIdx[(mallId - 100)]];
 							e.FormattingApplied = true;
 							break;
 						}
@@ -678,8 +675,7 @@ namespace AuctionFinderBar {
 			float startY;
 
 			if (width <= 0 || height <= 0 || org_width <= 0 || org_height <= 0) {
-				RectangleF rect2 = new RectangleF(left, top, 0, 0);
-				return rect2;
+				return new RectangleF(left, top, 0, 0);
 			}
 
 			// The image is scaled by the larger ratio so it fits inside the box and stays centred.
@@ -724,8 +720,7 @@ namespace AuctionFinderBar {
 				}
 				return img;
 			} else {
-				Image img = AuctionFinderBar.Properties.Resources.noimage;
-				return img;
+				return AuctionFinderBar.Properties.Resources.noimage;
 			}
 		}
 

@@ -343,10 +343,10 @@ namespace WebSearchTools
                 m_items[col_idx++, m_items_count] = XmlNodeText(nodeItem, "seller/rating");
 
                 // 終了時刻
-                string strimp = XmlNodeText(nodeItem, "endtime").Replace(" ", "");
+                string endtime = XmlNodeText(nodeItem, "endtime").Replace(" ", "");
                 // The spaces are removed first so the text fits the format exactly. A value that
                 // does not match leaves the column empty.
-                m_items[col_idx++, m_items_count] = EndTimeText(strimp, "M月d日H時m分");
+                m_items[col_idx++, m_items_count] = EndTimeText(endtime, "M月d日H時m分");
 
                 // 出品カテゴリ
                 m_items[col_idx++, m_items_count] = "";
@@ -1496,7 +1496,7 @@ namespace WebSearchTools
 
 
         // カテゴリーとして認めない語
-        string[] mInvaildCategoryWords = new string[]
+        string[] mInvalidCategoryWords = new string[]
         {
             "メンズ","レディース","キッズ","ユニセックス","女子","男子","女の子","男の子","児童","児童全般","少女（小中学生）","少女（中高生、一般）",
             "少年（小中学生）","少年（中高生、一般）","青年（一般）","青年（中高年）","未就学","高校生","一般","各社シリーズ",
@@ -1518,7 +1518,7 @@ namespace WebSearchTools
             if (str.EndsWith("～")) return false;
             if (str.EndsWith("用")) return false;
             if (str.EndsWith("向け")) return false;
-            if (Array.IndexOf(mInvaildCategoryWords, str) >= 0) return false;
+            if (Array.IndexOf(mInvalidCategoryWords, str) >= 0) return false;
             return true;
         }
 

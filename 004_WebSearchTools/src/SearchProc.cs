@@ -566,7 +566,6 @@ namespace WebSearchTools
 
 		public override int GetSortOrder(String aUrl,Object aDoc)
 		{
-			String url = aUrl + "&";
 			int srt;
 			String value;
 

@@ -241,53 +241,53 @@ namespace WebSearchTools
             // An empty item list reports failure, even when the response itself was valid.
             if (nodeList.Count == 0) return false;
 
-            int cnt2;
-            foreach (XmlNode no in nodeList)
+            int idx;
+            foreach (XmlNode item in nodeList)
             {
                 // Each row is column-major, [field, row], and its positions are fixed. Inserting
                 // or removing a line here shifts every later field.
-                cnt2 = 0;
-                m_items[cnt2++, m_items_count] = m_mall_id;
-                m_items[cnt2++, m_items_count] = m_mall_name;
-                m_items[cnt2++, m_items_count] = "";
-                m_items[cnt2++, m_items_count] = "";
-                m_items[cnt2++, m_items_count] = "";
-                m_items[cnt2++, m_items_count] = XmlNodeText(no, "title");
-                m_items[cnt2++, m_items_count] = XmlNodeText(no, "price");
-                m_items[cnt2++, m_items_count] = "";
-                m_items[cnt2++, m_items_count] = "";
-                m_items[cnt2++, m_items_count] = "";
+                idx = 0;
+                m_items[idx++, m_items_count] = m_mall_id;
+                m_items[idx++, m_items_count] = m_mall_name;
+                m_items[idx++, m_items_count] = "";
+                m_items[idx++, m_items_count] = "";
+                m_items[idx++, m_items_count] = "";
+                m_items[idx++, m_items_count] = XmlNodeText(item, "title");
+                m_items[idx++, m_items_count] = XmlNodeText(item, "price");
+                m_items[idx++, m_items_count] = "";
+                m_items[idx++, m_items_count] = "";
+                m_items[idx++, m_items_count] = "";
                 // The listing URL is URL-encoded so that its own "?" and "&" stay inside the uri
                 // parameter and do not split the outer query.
-                m_items[cnt2++, m_items_count] = "http://aucfan.com/aucview?uri=" + HttpUtility.UrlEncode(XmlNodeText(no, "url")) + "&mode=ya";
-                m_items[cnt2++, m_items_count] = XmlNodeText(no, "thumbnailUrl");
-                m_items[cnt2++, m_items_count] = "0";
-                m_items[cnt2++, m_items_count] = "0";
-                m_items[cnt2++, m_items_count] = "0";
-                m_items[cnt2++, m_items_count] = "0";
-                m_items[cnt2++, m_items_count] = "";
-                m_items[cnt2++, m_items_count] = "false";
-                m_items[cnt2++, m_items_count] = "true";
-                m_items[cnt2++, m_items_count] = "";
-                m_items[cnt2++, m_items_count] = "";
-                m_items[cnt2++, m_items_count] = "";
-                m_items[cnt2++, m_items_count] = "false";
-                m_items[cnt2++, m_items_count] = "true";
-                m_items[cnt2++, m_items_count] = "0";
-                m_items[cnt2++, m_items_count] = "0";
+                m_items[idx++, m_items_count] = "http://aucfan.com/aucview?uri=" + HttpUtility.UrlEncode(XmlNodeText(item, "url")) + "&mode=ya";
+                m_items[idx++, m_items_count] = XmlNodeText(item, "thumbnailUrl");
+                m_items[idx++, m_items_count] = "0";
+                m_items[idx++, m_items_count] = "0";
+                m_items[idx++, m_items_count] = "0";
+                m_items[idx++, m_items_count] = "0";
+                m_items[idx++, m_items_count] = "";
+                m_items[idx++, m_items_count] = "false";
+                m_items[idx++, m_items_count] = "true";
+                m_items[idx++, m_items_count] = "";
+                m_items[idx++, m_items_count] = "";
+                m_items[idx++, m_items_count] = "";
+                m_items[idx++, m_items_count] = "false";
+                m_items[idx++, m_items_count] = "true";
+                m_items[idx++, m_items_count] = "0";
+                m_items[idx++, m_items_count] = "0";
                 // The raw listing URL is stored as well, next to the wrapped link above.
-                m_items[cnt2++, m_items_count] = XmlNodeText(no, "url");
-                m_items[cnt2++, m_items_count] = XmlNodeText(no, "bidDate");
-                m_items[cnt2++, m_items_count] = XmlNodeText(no, "bid");
-                m_items[cnt2++, m_items_count] = "0";
-                m_items[cnt2++, m_items_count] = "0";
-                m_items[cnt2++, m_items_count] = "";
-                m_items[cnt2++, m_items_count] = "false";
-                m_items[cnt2++, m_items_count] = "";
-                m_items[cnt2++, m_items_count] = "";
-                m_items[cnt2++, m_items_count] = DateTime.Now.ToString();
+                m_items[idx++, m_items_count] = XmlNodeText(item, "url");
+                m_items[idx++, m_items_count] = XmlNodeText(item, "bidDate");
+                m_items[idx++, m_items_count] = XmlNodeText(item, "bid");
+                m_items[idx++, m_items_count] = "0";
+                m_items[idx++, m_items_count] = "0";
+                m_items[idx++, m_items_count] = "";
+                m_items[idx++, m_items_count] = "false";
+                m_items[idx++, m_items_count] = "";
+                m_items[idx++, m_items_count] = "";
+                m_items[idx++, m_items_count] = DateTime.Now.ToString();
                 // bidDate fills both this slot and the earlier one.
-                m_items[cnt2++, m_items_count] = XmlNodeText(no, "bidDate");
+                m_items[idx++, m_items_count] = XmlNodeText(item, "bidDate");
                 m_items_count++;
                 m_searchcount_get++;
             }

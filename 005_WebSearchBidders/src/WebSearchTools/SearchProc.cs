@@ -17,7 +17,7 @@ namespace WebSearchTools
         /// These are generic category labels. IsValidCategoryWord rejects a word that equals one of
         /// them exactly.
         /// </summary>
-        private string[] mInvaildCategoryWords = new string[] {
+        private string[] mInvalidCategoryWords = new string[] {
             "メンズ",
             "レディース",
             "キッズ",
@@ -979,7 +979,7 @@ namespace WebSearchTools
             }
             // The whole trimmed word is compared exactly, not as a substring, so broader words
             // containing a listed word still pass.
-            if (Array.IndexOf(this.mInvaildCategoryWords, str) >= 0)
+            if (Array.IndexOf(this.mInvalidCategoryWords, str) >= 0)
             {
                 return false;
             }

@@ -298,7 +298,7 @@ namespace WebSearchTools
         {
             XmlNode node;
             XmlNodeList ns;
-            int i, maxp, page_no;
+            int i, itemCount, page_no;
             bool bLast = false;
 
             m_items_count = 0;
@@ -309,13 +309,13 @@ namespace WebSearchTools
             // pages from reading them again.
             if (m_maxpage == 0)
             {
-                maxp = XmlNodeInt(node, "results/result/itemSearchResult/itemCount");
-                if (maxp > m_searchcount_total)
+                itemCount = XmlNodeInt(node, "results/result/itemSearchResult/itemCount");
+                if (itemCount > m_searchcount_total)
                 {
-                    m_searchcount_total = (int)maxp;
+                    m_searchcount_total = itemCount;
                 }
-                m_maxpage = (int)XmlNodeInt(node, "results/result/itemSearchResult/totalPage");
-                page_no = (int)XmlNodeInt(node, "results/result/itemSearchResult/currentPage");
+                m_maxpage = XmlNodeInt(node, "results/result/itemSearchResult/totalPage");
+                page_no = XmlNodeInt(node, "results/result/itemSearchResult/currentPage");
                 // bLast can only become true when the first response is also the last page. In
                 // that case the total becomes the number of items actually received.
                 if (m_maxpage == page_no) bLast = true;

@@ -1,4 +1,4 @@
-// Example caller of the registration library (009_WebSearchGlobal): it does the part that the
+// Example caller of the registration library (WebSearchGlobal): it does the part that the
 // toolbar's setup and registration form play. It registers the plug-in id, sends the user's
 // details and user id to the vendor's registration API (the stand-in in stubs/WebApi, reached
 // through http_proxy), keeps the profile in the registry, and prints what came back and what

@@ -204,18 +204,18 @@ namespace AuctionFinderBar {
 					int mallId = 0;
 					string productName = "";
 					string price = " - 円";
-					string itemnm = " - 件";
-					if (this.sfListView.Items[i].SubItems.Count > 0) {
+					string bidCount = " - 件";
+					if (this.sfListView.Items[i].SubItems.Count > IDX_MALLID) {
 						mallId = int.Parse(this.sfListView.Items[i].SubItems[IDX_MALLID].Text);
 						// The logo lookup below still needs mallId to be a key in mIdx.
 						if (mallId >= this.mImageListMall.Images.Count) {
 							mallId = 0;
 						}
 					}
-					if (this.sfListView.Items[i].SubItems.Count > 1) {
+					if (this.sfListView.Items[i].SubItems.Count > IDX_PRODUCTNAME) {
 						productName = this.sfListView.Items[i].SubItems[IDX_PRODUCTNAME].Text;
 					}
-					if (this.sfListView.Items[i].SubItems.Count > 2) {
+					if (this.sfListView.Items[i].SubItems.Count > IDX_PRICE) {
 						int p = int.Parse(this.sfListView.Items[i].SubItems[IDX_PRICE].Text);
 						// A price of 0 or less keeps the " - 円" text.
 						if (p > 0) {
@@ -283,11 +283,11 @@ namespace AuctionFinderBar {
 					string str = this.sfListView.Items[i].SubItems[IDX_BIDS].Text;
 					// An empty count or a count of "0" keeps " - 件".
 					if (!string.IsNullOrEmpty(str) && !str.Equals("0")) {
-						itemnm = str + " 件";
+						bidCount = str + " 件";
 					}
 					rect = ConvRect(e.Bounds.Location.X, e.Bounds.Y, mRects[8]);
 					format.Alignment = StringAlignment.Near;
-					e.Graphics.DrawString(itemnm, font, textBrush, rect, format);
+					e.Graphics.DrawString(bidCount, font, textBrush, rect, format);
 				}
 
 				e.Graphics.Dispose();
